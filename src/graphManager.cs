@@ -77,11 +77,11 @@ namespace FlowMap
 
             //绑定道路颜色
             List<RoadInfo> list = flowMap_Main.roadList;
-            // Needs at least three roads, or this throws. The fourth label and colour are set only
-            // when there are exactly four roads.
-            lab_name0.Content = list[0].RoadName;
-            lab_name1.Content = list[1].RoadName;
-            lab_name2.Content = list[2].RoadName;
+            // Labels are filled only for the roads that exist, so the dialog also opens before any
+            // map is drawn. The fourth colour is set only when there are exactly four roads.
+            if (list.Count > 0) lab_name0.Content = list[0].RoadName;
+            if (list.Count > 1) lab_name1.Content = list[1].RoadName;
+            if (list.Count > 2) lab_name2.Content = list[2].RoadName;
             if (list.Count == 4) lab_name3.Content = list[3].RoadName;
 
             // The default road colours are filled in only on first open. Later opens show what the
@@ -139,6 +139,12 @@ namespace FlowMap
                 System.Windows.Media.Color color = System.Windows.Media.Color.FromRgb(cd.Color.R, cd.Color.G, cd.Color.B);
                 tb.Background = new SolidColorBrush(color);
             }
+        }
+
+        //应用：保存设置并立即重绘流量图，窗口不关闭
+        private void btn_Apply_Click(object sender, RoutedEventArgs e)
+        {
+            GetNowFlowMap();
         }
 
         private void btn_Cancel_Click(object sender, RoutedEventArgs e)
