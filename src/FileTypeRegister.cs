@@ -22,15 +22,19 @@ namespace FileTypeRegisterManager
     }
 
     /// <summary>
-    /// Associates a file extension with the program under HKEY_CLASSES_ROOT, so that opening such
-    /// a file starts the program with the file's path.
+    /// Associates a file extension with the program under HKEY_CURRENT_USER\Software\Classes (the
+    /// user's own part of HKEY_CLASSES_ROOT, which needs no administrator rights), so that opening
+    /// such a file starts the program with the file's path.
     /// </summary>
     public class FileTypeRegister
     {
+        //当前用户的文件类型注册位置
+        const string classesKey = @"Software\Classes\";
+
         //扩展名是否已关联
         public static bool FileTypeRegistered(string extendName)
         {
-            using (RegistryKey extendKey = Registry.ClassesRoot.OpenSubKey(extendName))
+            using (RegistryKey extendKey = Registry.CurrentUser.OpenSubKey(classesKey + extendName))
             {
                 return extendKey != null;
             }
@@ -41,11 +45,11 @@ namespace FileTypeRegisterManager
         {
             // The extension's key names a file-type key made from it, for example .flw -> flwfile.
             string relationName = regInfo.ExtendName.Substring(1).ToLower() + "file";
-            using (RegistryKey extendKey = Registry.ClassesRoot.CreateSubKey(regInfo.ExtendName))
+            using (RegistryKey extendKey = Registry.CurrentUser.CreateSubKey(classesKey + regInfo.ExtendName))
             {
                 extendKey.SetValue("", relationName);
             }
-            using (RegistryKey relationKey = Registry.ClassesRoot.CreateSubKey(relationName))
+            using (RegistryKey relationKey = Registry.CurrentUser.CreateSubKey(classesKey + relationName))
             {
                 relationKey.SetValue("", regInfo.Description);
                 using (RegistryKey iconKey = relationKey.CreateSubKey("DefaultIcon"))

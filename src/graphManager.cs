@@ -78,7 +78,7 @@ namespace FlowMap
             //绑定道路颜色
             List<RoadInfo> list = flowMap_Main.roadList;
             // Labels are filled only for the roads that exist, so the dialog also opens before any
-            // map is drawn. The fourth colour is set only when there are exactly four roads.
+            // map is drawn. All four colours are always set, so confirming stores four of them.
             if (list.Count > 0) lab_name0.Content = list[0].RoadName;
             if (list.Count > 1) lab_name1.Content = list[1].RoadName;
             if (list.Count > 2) lab_name2.Content = list[2].RoadName;
@@ -101,7 +101,7 @@ namespace FlowMap
             tb_roadColor0.Background = colorList[0];
             tb_roadColor1.Background = colorList[1];
             tb_roadColor2.Background = colorList[2];
-            if (list.Count == 4) tb_roadColor3.Background = colorList[3];
+            tb_roadColor3.Background = colorList[3];
 
             //绑定背景颜色
             tb_bgcolor.Background = flowMap_Main.flowMap_bgcolor;
@@ -114,8 +114,6 @@ namespace FlowMap
             graphParas["roadcolor0"] = tb_roadColor0.Background.ToString();
             graphParas["roadcolor1"] = tb_roadColor1.Background.ToString();
             graphParas["roadcolor2"] = tb_roadColor2.Background.ToString();
-            // With three roads the fourth swatch may have no background, so this guards against
-            // null before calling ToString.
             graphParas["roadcolor3"] = tb_roadColor3.Background == null ? null : tb_roadColor3.Background.ToString();
             graphParas["bgcolor"] = tb_bgcolor.Background.ToString();
         }
@@ -165,7 +163,7 @@ namespace FlowMap
             Calculate.fontcolor = tb_fontcolor.Background as SolidColorBrush;
             Calculate.flag = !cb_flowstate.IsChecked.Value;
             Calculate.scale = slider_flow.Value / 20;
-            // Always stores four entries, so the fourth may be null when only three roads exist.
+            // Always stores four entries, one for each swatch.
             colorList.Clear();
             colorList.Add(tb_roadColor0.Background);
             colorList.Add(tb_roadColor1.Background);

@@ -11,8 +11,9 @@ namespace FlowMap.Tests
         [Fact]
         public void RegisterFileType_AssociatesTheExtensionWithTheProgram()
         {
-            Registry.ClassesRoot.DeleteSubKeyTree(".flwtest", false);
-            Registry.ClassesRoot.DeleteSubKeyTree("flwtestfile", false);
+            RegistryKey classes = Registry.CurrentUser.CreateSubKey(@"Software\Classes");
+            classes.DeleteSubKeyTree(".flwtest", false);
+            classes.DeleteSubKeyTree("flwtestfile", false);
             Assert.False(FileTypeRegister.FileTypeRegistered(".flwtest"));
 
             FileTypeRegInfo info = new FileTypeRegInfo(".flwtest");
@@ -22,8 +23,8 @@ namespace FlowMap.Tests
             FileTypeRegister.RegisterFileType(info);
 
             Assert.True(FileTypeRegister.FileTypeRegistered(".flwtest"));
-            string relationName = (string)Registry.ClassesRoot.OpenSubKey(".flwtest").GetValue("");
-            RegistryKey relationKey = Registry.ClassesRoot.OpenSubKey(relationName);
+            string relationName = (string)classes.OpenSubKey(".flwtest").GetValue("");
+            RegistryKey relationKey = classes.OpenSubKey(relationName);
             Assert.Equal("流量图测试文件", relationKey.GetValue(""));
             Assert.Equal(info.IcoPath, relationKey.OpenSubKey("DefaultIcon").GetValue(""));
             Assert.Equal("\"/opt/flow map/FlowMap.exe\" \"%1\"", relationKey.OpenSubKey(@"shell\open\command").GetValue(""));
