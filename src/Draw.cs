@@ -130,8 +130,8 @@ namespace FlowMap
                 textBox.RenderTransform = rotateTransform;
                 double angle = (double)dirs[i] * Math.PI / 180;
                 // Which side of the road the label goes on depends on whether the road direction
-                // and the link-centre direction differ by under 90 degrees.
-                if (Math.Abs(roadList[i].RoadDir - dirs[i]) < 90)
+                // and the link-centre direction differ by under 90 degrees, taken across 0/360.
+                if (Math.Abs((roadList[i].RoadDir - dirs[i] + 540) % 360 - 180) < 90)
                 {
                     textBox.SetValue(Canvas.LeftProperty, centerPoints[i].X + delta * Math.Cos(angle) - width / 2);
                     textBox.SetValue(Canvas.TopProperty, centerPoints[i].Y - delta * Math.Sin(angle) - height / 2);

@@ -30,14 +30,14 @@ namespace FlowMap
 
             switch (dir)
             {
-                case ZoomDir.In:
-                    // Zooming in lowers the ratio and stops once it is 0.5 or less. From 1.0 it
-                    // takes five steps: 0.9, 0.8, 0.7, 0.6, 0.5. Rounding to one decimal keeps
-                    // repeated 0.1 steps in double from landing just off 0.5.
+                case ZoomDir.Out:
+                    // The ratio scales the drawing, so zooming out lowers it and stops once it is
+                    // 0.5 or less. From 1.0 it takes five steps: 0.9, 0.8, 0.7, 0.6, 0.5. Rounding
+                    // to one decimal keeps repeated 0.1 steps in double from landing just off 0.5.
                     if (Calculate.zoomRatio > 0.5) Calculate.zoomRatio = System.Math.Round(Calculate.zoomRatio - delta, 1);
                     break;
-                case ZoomDir.Out:
-                    // Zooming out has no upper bound.
+                case ZoomDir.In:
+                    // Zooming in raises the ratio and has no upper bound.
                     Calculate.zoomRatio += delta;
                     break;
                 default:

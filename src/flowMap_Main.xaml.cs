@@ -96,15 +96,15 @@ namespace FlowMap
         private void flowMap_MouseWheel(object sender, MouseWheelEventArgs e)
         {
             ShapeManager ss = new ShapeManager();
-            // A positive wheel delta calls ZoomOut and any other delta calls ZoomIn; the size of
+            // A positive wheel delta calls ZoomIn and any other delta calls ZoomOut; the size of
             // the step is decided inside ShapeManager.
             if (e.Delta > 0)
             {
-                ss.ZoomOut(flowMap);
+                ss.ZoomIn(flowMap);
             }
             else
             {
-                ss.ZoomIn(flowMap);
+                ss.ZoomOut(flowMap);
             }
         }
         Point previousMousePoint;
@@ -174,30 +174,30 @@ namespace FlowMap
             roadNameList.Add(tbName3.Text);
             //1.3 获取道路角度
             List<int> roadDirList = new List<int>();
-            // These parses throw on empty or non-numeric text, so callers must validate the boxes
-            // first, as GetFlowMap does.
-            roadDirList.Add(int.Parse(tbDir0.Text));
-            roadDirList.Add(int.Parse(tbDir1.Text));
-            roadDirList.Add(int.Parse(tbDir2.Text));
-            roadDirList.Add(int.Parse(tbDir3.Text));
+            // GetFlowMap validates only the enabled roads' boxes; a disabled road's box may be empty
+            // or non-numeric, reads as 0 and is left out below.
+            roadDirList.Add(GetBoxValue(tbDir0));
+            roadDirList.Add(GetBoxValue(tbDir1));
+            roadDirList.Add(GetBoxValue(tbDir2));
+            roadDirList.Add(GetBoxValue(tbDir3));
             //1.4 获取流向数值
             List<FlowInfo> flowInfoList = new List<FlowInfo>();
-            flowInfoList.Add(new FlowInfo(int.Parse(tbTurn0.Text), "0", "0", 0));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbLeft0.Text), "0", "3", 1));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbStraight0.Text), "0", "2", 2));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbRight0.Text), "0", "1", 3));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbTurn1.Text), "1", "1", 0));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbLeft1.Text), "1", "0", 1));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbStraight1.Text), "1", "3", 2));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbRight1.Text), "1", "2", 3));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbTurn2.Text), "2", "2", 0));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbLeft2.Text), "2", "1", 1));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbStraight2.Text), "2", "0", 2));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbRight2.Text), "2", "3", 3));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbTurn3.Text), "3", "3", 0));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbLeft3.Text), "3", "2", 1));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbStraight3.Text), "3", "1", 2));
-            flowInfoList.Add(new FlowInfo(int.Parse(tbRight3.Text), "3", "0", 3));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbTurn0), "0", "0", 0));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbLeft0), "0", "3", 1));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbStraight0), "0", "2", 2));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbRight0), "0", "1", 3));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbTurn1), "1", "1", 0));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbLeft1), "1", "0", 1));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbStraight1), "1", "3", 2));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbRight1), "1", "2", 3));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbTurn2), "2", "2", 0));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbLeft2), "2", "1", 1));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbStraight2), "2", "0", 2));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbRight2), "2", "3", 3));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbTurn3), "3", "3", 0));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbLeft3), "3", "2", 1));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbStraight3), "3", "1", 2));
+            flowInfoList.Add(new FlowInfo(GetBoxValue(tbRight3), "3", "0", 3));
 
             //2.构建道路中的实例
             int notEnabledRoad = 10;  //作为禁用的道路寄存变量
@@ -287,14 +287,14 @@ namespace FlowMap
 
 
 
-            // Angles are checked only once every box is known to parse, since int.Parse would
-            // throw otherwise.
+            // Angles are checked only once every enabled box is known to parse; a disabled road's
+            // box reads as 0.
             if (isInteger)  //检测是否角度是否合理
             {
-                dir0 = int.Parse(tbDir0.Text);
-                dir1 = int.Parse(tbDir1.Text);
-                dir2 = int.Parse(tbDir2.Text);
-                dir3 = int.Parse(tbDir3.Text);
+                dir0 = GetBoxValue(tbDir0);
+                dir1 = GetBoxValue(tbDir1);
+                dir2 = GetBoxValue(tbDir2);
+                dir3 = GetBoxValue(tbDir3);
                 if (checkForkNum == 4)
                 {
                     // Angles must rise with the road index and differ by more than 30 degrees, and
@@ -310,8 +310,8 @@ namespace FlowMap
                         isAngle = false;
                     }
                 }
-                // With three roads the disabled one is left out of both the gap and span checks;
-                // its box still has to parse above.
+                // With three roads the disabled one is left out of both the gap and span checks, so
+                // its box may be empty.
                 if (checkForkNum == 3 && tbDir0.IsEnabled == false)
                 {
                     if (dir2 - dir1 > 30 && dir3 - dir2 > 30 && dir3 - dir1 < 330)
@@ -380,10 +380,10 @@ namespace FlowMap
                 flowMap.Children.Clear();
                 flowMap.Children.Add(flowMapCanvas);
                 //7.获取相邻道路
-                tbInRoad0.Text = GetRoadDirName(int.Parse(tbDir0.Text));
-                tbInRoad1.Text = GetRoadDirName(int.Parse(tbDir1.Text));
-                tbInRoad2.Text = GetRoadDirName(int.Parse(tbDir2.Text));
-                tbInRoad3.Text = GetRoadDirName(int.Parse(tbDir3.Text));
+                tbInRoad0.Text = GetRoadDirName(GetBoxValue(tbDir0));
+                tbInRoad1.Text = GetRoadDirName(GetBoxValue(tbDir1));
+                tbInRoad2.Text = GetRoadDirName(GetBoxValue(tbDir2));
+                tbInRoad3.Text = GetRoadDirName(GetBoxValue(tbDir3));
             }
             else
             {
@@ -529,13 +529,14 @@ namespace FlowMap
         //打开文件
         private void OpenFile(string filename)
         {
-            FileStream ms = new FileStream(filename, FileMode.Open, FileAccess.Read);
+            Roads li;
+            using (FileStream ms = new FileStream(filename, FileMode.Open, FileAccess.Read))
+            {
+                //利用XmlSerializer类读取流量图文件
+                XmlSerializer xmlser = new XmlSerializer(typeof(Roads));
 
-            //利用XmlSerializer类读取流量图文件
-            XmlSerializer xmlser = new XmlSerializer(typeof(Roads));
-
-            Roads li = (Roads)xmlser.Deserialize(ms); //反序列化对象
-            ms.Close();
+                li = (Roads)xmlser.Deserialize(ms); //反序列化对象
+            }
             // These settings are kept for later redraws and for saving, not only for this one
             // drawing.
             Calculate.fontfamily = new FontFamily(li.Fontfamily);
@@ -590,36 +591,39 @@ namespace FlowMap
             tbStraight3.Text = string.Empty;
             tbRight3.Text = string.Empty;
 
-            // The file must hold at least three roads; the fourth is filled only when present.
-            tbName0.Text = roadList1[0].RoadName;
-            tbName1.Text = roadList1[1].RoadName;
-            tbName2.Text = roadList1[2].RoadName;
-            tbDir0.Text = roadList1[0].RoadDir.ToString();
-            tbDir1.Text = roadList1[1].RoadDir.ToString();
-            tbDir2.Text = roadList1[2].RoadDir.ToString();
-
-            tbInRoad0.Text = GetRoadDirName(int.Parse(tbDir0.Text));
-            tbInRoad1.Text = GetRoadDirName(int.Parse(tbDir1.Text));
-            tbInRoad2.Text = GetRoadDirName(int.Parse(tbDir2.Text));
-
-            if (roadList1.Count == 4)
-            {
-                tbName3.Text = roadList1[3].RoadName;
-                tbDir3.Text = roadList1[3].RoadDir.ToString();
-
-                tbInRoad3.Text = GetRoadDirName(int.Parse(tbDir3.Text));
-            }
-
-            // Road position i in the file is mapped to text box column i, and TurnShow picks the
-            // row: 0 U-turn, 1 left, 2 straight, 3 right.
+            // A road's RoadId picks its text box column, so a road disabled when saving leaves its
+            // column empty; TurnShow picks the row: 0 U-turn, 1 left, 2 straight, 3 right.
             for (int i = 0; i < roadList1.Count; i++)
             {
+                switch (roadList1[i].RoadId)
+                {
+                    case "0":
+                        tbName0.Text = roadList1[i].RoadName;
+                        tbDir0.Text = roadList1[i].RoadDir.ToString();
+                        tbInRoad0.Text = GetRoadDirName(roadList1[i].RoadDir);
+                        break;
+                    case "1":
+                        tbName1.Text = roadList1[i].RoadName;
+                        tbDir1.Text = roadList1[i].RoadDir.ToString();
+                        tbInRoad1.Text = GetRoadDirName(roadList1[i].RoadDir);
+                        break;
+                    case "2":
+                        tbName2.Text = roadList1[i].RoadName;
+                        tbDir2.Text = roadList1[i].RoadDir.ToString();
+                        tbInRoad2.Text = GetRoadDirName(roadList1[i].RoadDir);
+                        break;
+                    case "3":
+                        tbName3.Text = roadList1[i].RoadName;
+                        tbDir3.Text = roadList1[i].RoadDir.ToString();
+                        tbInRoad3.Text = GetRoadDirName(roadList1[i].RoadDir);
+                        break;
+                }
                 List<FlowInfo> flowInfoList = roadList1[i].FlowsList[0].FlowList;
                 for (int j = 0; j < flowInfoList.Count; j++)
                 {
-                    switch (i)
+                    switch (roadList1[i].RoadId)
                     {
-                        case 0:
+                        case "0":
                             if (flowInfoList[j].TurnShow == 0)
                             {
                                 tbTurn0.Text = flowInfoList[j].FlowValue.ToString();
@@ -637,7 +641,7 @@ namespace FlowMap
                                 tbRight0.Text = flowInfoList[j].FlowValue.ToString();
                             }
                             break;
-                        case 1:
+                        case "1":
                             if (flowInfoList[j].TurnShow == 0)
                             {
                                 tbTurn1.Text = flowInfoList[j].FlowValue.ToString();
@@ -655,7 +659,7 @@ namespace FlowMap
                                 tbRight1.Text = flowInfoList[j].FlowValue.ToString();
                             }
                             break;
-                        case 2:
+                        case "2":
                             if (flowInfoList[j].TurnShow == 0)
                             {
                                 tbTurn2.Text = flowInfoList[j].FlowValue.ToString();
@@ -673,7 +677,7 @@ namespace FlowMap
                                 tbRight2.Text = flowInfoList[j].FlowValue.ToString();
                             }
                             break;
-                        case 3:
+                        case "3":
                             if (flowInfoList[j].TurnShow == 0)
                             {
                                 tbTurn3.Text = flowInfoList[j].FlowValue.ToString();
@@ -694,6 +698,22 @@ namespace FlowMap
                     }
                 }
             }
+
+            // A road that the file does not hold is unticked, and its boxes made read-only as a
+            // click on its checkbox does, so a redraw draws the roads of the file.
+            foreach (CheckBox cb in new CheckBox[] { cb0, cb1, cb2, cb3 })
+            {
+                cb.IsChecked = roadList1.Exists(road => road.RoadId == cb.Tag.ToString());
+                cb_Click(cb, null);
+            }
+        }
+
+        //读取输入框数值：禁用道路的输入框不校验，空值或非数字按0
+        private int GetBoxValue(TextBox tb)
+        {
+            int value;
+            int.TryParse(tb.Text, out value);
+            return value;
         }
 
         //将道路方位角度转换为文字表示

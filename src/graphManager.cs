@@ -137,6 +137,7 @@ namespace FlowMap
                 System.Windows.Media.Color color = System.Windows.Media.Color.FromRgb(cd.Color.R, cd.Color.G, cd.Color.B);
                 tb.Background = new SolidColorBrush(color);
             }
+            cd.Dispose();
         }
 
         //应用：保存设置并立即重绘流量图，窗口不关闭
