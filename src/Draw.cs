@@ -109,7 +109,7 @@ namespace FlowMap
             {
                 TextBox textBox = new TextBox();
                 textBox.Text = roadList[i].RoadName;
-                Typeface typeface = new Typeface((Calculate.fontfamily).ToString());
+                Typeface typeface = new Typeface(Calculate.fontfamily.ToString());
                 FormattedText formattedText = new FormattedText(textBox.Text, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typeface, Calculate.fontsize, Brushes.Black);
                 // Adds 8 px padding to the measured text so the TextBox does not clip the glyphs.
                 double height = formattedText.Height + 8;
@@ -128,7 +128,7 @@ namespace FlowMap
                 // 90 gives 180 degrees.
                 rotateTransform.Angle = 270 - roadList[i].RoadDir;
                 textBox.RenderTransform = rotateTransform;
-                double angle = (double)dirs[i] * Math.PI / 180;
+                double angle = dirs[i] * Math.PI / 180;
                 // Which side of the road the label goes on depends on whether the road direction
                 // and the link-centre direction differ by under 90 degrees, taken across 0/360.
                 if (Math.Abs((roadList[i].RoadDir - dirs[i] + 540) % 360 - 180) < 90)
@@ -241,15 +241,12 @@ namespace FlowMap
                 int straightRoadIndex = calculate.GetStraightPointID(i, roadList);
                 for (int j = 0; j < roadList.Count; j++)
                 {
-                    // Approach totals: finflow is not used below, and foutflow sizes the arrowhead
-                    // for the straight target.
-                    int finflow = calculate.GetLinkFlow(roadList, "in", roadList[i].RoadId);
+                    // The exit's total outflow sizes the arrowhead for the straight target.
                     int foutflow = calculate.GetLinkFlow(roadList, "out", roadList[j].RoadId);
                     foreach (FlowInfo flowInfo in roadList[i].FlowsList[0].FlowList)
                     {
                         if ((flowInfo.StartId == roadList[i].RoadId) && (flowInfo.EndId == roadList[j].RoadId))
                         {
-                            Path aPath = new Path();
                             Polygon aPolygon = new Polygon();
                             Point startPoint = calculate.GetLinkTurnPointByFlow(new List<Point> { centerPointsShiftIn[i] }, roadList, "in", flowInfo.StartId, flowInfo.EndId, flowInfo.TurnShow, thickness);
                             Point startTurnPoint = calculate.GetLinkTurnPointByFlow(new List<Point> { centerTurnPointsShiftIn[i] }, roadList, "in", flowInfo.StartId, flowInfo.EndId, flowInfo.TurnShow, thickness);
@@ -261,7 +258,7 @@ namespace FlowMap
                             Point endTurnTriPoint = calculate.GetPoint(endPoint, endTurnPoint, 0.4);
                             // Stroke width is rounded up, so any nonzero flow draws at least 1 px
                             // wide.
-                            aPath = DrawTurn(startPoint, startTurnPoint, endTurnPoint, endTurnTriPoint, centerTurnPoints[i], centerTurnPoints[j], roadList[i].RoadDir, roadList[j].RoadDir, pathColorList[i], Math.Ceiling(flowInfo.FlowValue * thickness), iWidth, iHeight);
+                            Path aPath = DrawTurn(startPoint, startTurnPoint, endTurnPoint, endTurnTriPoint, centerTurnPoints[i], centerTurnPoints[j], roadList[i].RoadDir, roadList[j].RoadDir, pathColorList[i], Math.Ceiling(flowInfo.FlowValue * thickness), iWidth, iHeight);
 
                             // Only the straight-through movement gets an arrowhead, sized at 1.75
                             // times the total outflow width of its exit.
@@ -430,7 +427,7 @@ namespace FlowMap
         /// </summary>
         public double GetFontSize(int iWidth)
         {
-            return 1 * Calculate.scale * iWidth / 10;
+            return Calculate.scale * iWidth / 10;
         }
     }
 }

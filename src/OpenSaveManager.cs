@@ -18,8 +18,8 @@ namespace FlowMap
             // dialog never confirmed), gets the default that DrawLinkTurn falls back to, because
             // OpenFile converts all four.
             string[] defaultColors = { "#f2592d", "#0068a5", "#ffc500", "#118b0f" };
-            string[] roadColors = new string[4];
-            for (int i = 0; i < 4; i++)
+            string[] roadColors = new string[defaultColors.Length];
+            for (int i = 0; i < defaultColors.Length; i++)
             {
                 Brush brush = i < GraphManager.colorList.Count ? GraphManager.colorList[i] : null;
                 roadColors[i] = brush == null ? defaultColors[i] : brush.ToString();

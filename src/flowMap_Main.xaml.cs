@@ -35,8 +35,8 @@ namespace FlowMap
             // The background brush is stored in a static field so that the saved file, the graph
             // settings dialog and the default-value button all paint from the same value.
             flowMap_bgcolor = (SolidColorBrush)bc.ConvertFromString("#2b2b2b"); //设置整个软件的背景色
-            flowMap.Background = (SolidColorBrush)flowMap_bgcolor;
-            grid_Main.Background = (SolidColorBrush)flowMap_bgcolor;
+            flowMap.Background = flowMap_bgcolor;
+            grid_Main.Background = flowMap_bgcolor;
 
             /*************************显示默认值*****************************/
             tbName0.Text = "东路";
@@ -80,7 +80,6 @@ namespace FlowMap
                 info.ExePath = System.Windows.Forms.Application.ExecutablePath;
                 info.ExtendName = ".flw";
                 info.IcoPath = System.Windows.Forms.Application.StartupPath + "\\soft.ico";
-                FileTypeRegisterManager.FileTypeRegister fr = new FileTypeRegisterManager.FileTypeRegister();
                 FileTypeRegisterManager.FileTypeRegister.RegisterFileType(info);
 
 
@@ -361,7 +360,7 @@ namespace FlowMap
             
 
 
-            if (isInteger && isForkRoad != false && isAngle)
+            if (isInteger && isForkRoad && isAngle)
             {
                 DrawFlowMap dfm = new DrawFlowMap();
                 // Zoom and pan are reset before the canvas is built, so each new drawing starts
@@ -372,10 +371,8 @@ namespace FlowMap
                 Calculate.moveX = 0;   //X轴平移
                 Calculate.moveY = 0;   //Y轴平移
 
-                Canvas flowMapCanvas = new Canvas();
-
                 // The zoom ratio is passed twice, once for each axis, so the map scales evenly.
-                flowMapCanvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, roadList, Calculate.zoomRatio, Calculate.zoomRatio, Calculate.moveX, Calculate.moveY);
+                Canvas flowMapCanvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, roadList, Calculate.zoomRatio, Calculate.zoomRatio, Calculate.moveX, Calculate.moveY);
 
                 flowMap.Children.Clear();
                 flowMap.Children.Add(flowMapCanvas);
@@ -506,16 +503,14 @@ namespace FlowMap
             roadList = GetRoadList();
             BrushConverter bc = new BrushConverter();
             flowMap_bgcolor = (SolidColorBrush)bc.ConvertFromString("#2b2b2b");
-            flowMap.Background = (SolidColorBrush)flowMap_bgcolor;
-            grid_Main.Background = (SolidColorBrush)flowMap_bgcolor;
+            flowMap.Background = flowMap_bgcolor;
+            grid_Main.Background = flowMap_bgcolor;
 
             Calculate.zoomRatio = 1;  //缩放倍数
             Calculate.moveX = 0;   //X轴平移
             Calculate.moveY = 0;   //Y轴平移
 
-            Canvas flowMapCanvas = new Canvas();
-
-            flowMapCanvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, roadList, Calculate.zoomRatio, Calculate.zoomRatio, Calculate.moveX, Calculate.moveY);
+            Canvas flowMapCanvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, roadList, Calculate.zoomRatio, Calculate.zoomRatio, Calculate.moveX, Calculate.moveY);
 
             flowMap.Children.Clear();
             flowMap.Children.Add(flowMapCanvas);
@@ -553,7 +548,7 @@ namespace FlowMap
             GraphManager.colorList.Add((Brush)bc.ConvertFromString(li.RoadColor4));
 
             flowMap_bgcolor = (SolidColorBrush)bc.ConvertFromString(li.BackgroundColor);
-            flowMap.Background = (SolidColorBrush)flowMap_bgcolor;
+            flowMap.Background = flowMap_bgcolor;
 
             List<RoadInfo> roadList1 = li.RoadList;
 
@@ -895,16 +890,14 @@ namespace FlowMap
 
             DrawFlowMap dfm = new DrawFlowMap();
 
-            Canvas flowMapCanvas = new Canvas();
-
-            flowMapCanvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, roadList, Calculate.zoomRatio, Calculate.zoomRatio, Calculate.moveX, Calculate.moveY);
+            Canvas flowMapCanvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, roadList, Calculate.zoomRatio, Calculate.zoomRatio, Calculate.moveX, Calculate.moveY);
 
             flowMap.Children.Clear();
             flowMap.Children.Add(flowMapCanvas);
             // The background is re-applied from the static brush, which the settings dialog may
             // have replaced.
-            flowMap.Background = (SolidColorBrush)flowMap_bgcolor;
-            grid_Main.Background = (SolidColorBrush)flowMap_bgcolor;
+            flowMap.Background = flowMap_bgcolor;
+            grid_Main.Background = flowMap_bgcolor;
         }
 
         private void btn_info_Click(object sender, RoutedEventArgs e)

@@ -108,9 +108,9 @@ namespace FlowMap
 
             graphParas["slider_flow"] = slider_flow.Value.ToString();
             graphParas["flowstate"] = cb_flowstate.IsChecked.ToString();
-            graphParas["fongsize"] = cb_fontsize.Text.ToString();
+            graphParas["fongsize"] = cb_fontsize.Text;
             graphParas["fontcolor"] = tb_fontcolor.Background.ToString();
-            graphParas["flowratio"] = cb_FlowRatio.Text.ToString();
+            graphParas["flowratio"] = cb_FlowRatio.Text;
             graphParas["roadcolor0"] = tb_roadColor0.Background.ToString();
             graphParas["roadcolor1"] = tb_roadColor1.Background.ToString();
             graphParas["roadcolor2"] = tb_roadColor2.Background.ToString();
@@ -158,8 +158,8 @@ namespace FlowMap
         /// </summary>
         private void btn_Sure_Click(object sender, RoutedEventArgs e)
         {
-            Calculate.fontfamily = new FontFamily(cb_fontfamily.Text.ToString());
-            Calculate.fontsize = double.Parse(cb_fontsize.Text.ToString());
+            Calculate.fontfamily = new FontFamily(cb_fontfamily.Text);
+            Calculate.fontsize = double.Parse(cb_fontsize.Text);
             // A swatch that is not a SolidColorBrush becomes null here.
             Calculate.fontcolor = tb_fontcolor.Background as SolidColorBrush;
             Calculate.flag = !cb_flowstate.IsChecked.Value;
@@ -171,7 +171,7 @@ namespace FlowMap
             colorList.Add(tb_roadColor2.Background);
             colorList.Add(tb_roadColor3.Background);
             flowMap_Main.flowMap_bgcolor = tb_bgcolor.Background as SolidColorBrush;
-            Calculate.flowRatio = double.Parse(cb_FlowRatio.Text.ToString());
+            Calculate.flowRatio = double.Parse(cb_FlowRatio.Text);
             this.Close();
         }
 
@@ -208,8 +208,8 @@ namespace FlowMap
         /// </summary>
         private void GetNowFlowMap()
         {
-            Calculate.fontfamily = new FontFamily(cb_fontfamily.Text.ToString());
-            Calculate.fontsize = double.Parse(cb_fontsize.Text.ToString());
+            Calculate.fontfamily = new FontFamily(cb_fontfamily.Text);
+            Calculate.fontsize = double.Parse(cb_fontsize.Text);
             Calculate.fontcolor = tb_fontcolor.Background as SolidColorBrush;
             Calculate.flag = !cb_flowstate.IsChecked.Value;
             Calculate.scale = slider_flow.Value / 20;
@@ -219,14 +219,13 @@ namespace FlowMap
             colorList.Add(tb_roadColor2.Background);
             colorList.Add(tb_roadColor3.Background);
             flowMap_Main.flowMap_bgcolor = tb_bgcolor.Background as SolidColorBrush;
-            Calculate.flowRatio = double.Parse(cb_FlowRatio.Text.ToString());
+            Calculate.flowRatio = double.Parse(cb_FlowRatio.Text);
 
             Window win = this.Owner;
             Grid flowMap = win.FindName("flowMap") as Grid;
 
             DrawFlowMap dfm = new DrawFlowMap();
-            Canvas canvas = new Canvas();
-            canvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, flowMap_Main.roadList,
+            Canvas canvas = dfm.GetFlowMapCanvas((int)flowMap.ActualWidth, (int)flowMap.ActualHeight, flowMap_Main.roadList,
                                                     Calculate.zoomRatio, Calculate.zoomRatio, Calculate.moveX, Calculate.moveY);
             // The canvas is built before the grid is cleared, so if building fails the old drawing
             // stays.
