@@ -13,13 +13,13 @@ namespace FlowMap
     public class DrawFlowMap:IFlowMap
     {
         //获取flowmap节点
-        public Canvas GetFlowMapCanvas(int iWdith, int iHeight, List<RoadInfo> roadList, double scaleX, double scaleY, double offSetX, double offSetY)
+        public Canvas GetFlowMapCanvas(int iWidth, int iHeight, List<RoadInfo> roadList, double scaleX, double scaleY, double offSetX, double offSetY)
         {
             Canvas aCanvas = new Canvas();
             Draw draw = new Draw();
-            List<UIElement> aTurnPath = draw.DrawLinkTurn(roadList, iWdith, iHeight, 8000);
-            List<TextBox> textList = draw.DrawText(iWdith, iHeight, roadList, 15);
-            List<Grid> aFlowTable = draw.DrawFlowTable(roadList, iWdith, iHeight, Calculate.scale, 10, 8000);
+            List<UIElement> aTurnPath = draw.DrawLinkTurn(roadList, iWidth, iHeight, 8000);
+            List<TextBox> textList = draw.DrawText(iWidth, iHeight, roadList, 15);
+            List<Grid> aFlowTable = draw.DrawFlowTable(roadList, iWidth, iHeight, Calculate.scale, 10, 8000);
             foreach (UIElement aPath in aTurnPath)
             {
                 aCanvas.Children.Add(aPath);
@@ -39,13 +39,13 @@ namespace FlowMap
             TransformGroup transformGroup = new TransformGroup();
             // Scales around the canvas centre and then translates, so the offset is in screen
             // pixels, not scaled ones.
-            ScaleTransform scaleTransform = new ScaleTransform(scaleX, scaleY, iWdith / 2, iHeight / 2);
+            ScaleTransform scaleTransform = new ScaleTransform(scaleX, scaleY, iWidth / 2, iHeight / 2);
             TranslateTransform translateTransform = new TranslateTransform(offSetX, offSetY);
             transformGroup.Children.Add(scaleTransform);
             transformGroup.Children.Add(translateTransform);
             aCanvas.RenderTransform = transformGroup;
             // ClipToBounds hides anything that the scaling or offset pushes outside the canvas.
-            Canvas mapShow = new Canvas() { Height = iHeight, Width = iWdith, Children = { aCanvas }, ClipToBounds = true };
+            Canvas mapShow = new Canvas() { Height = iHeight, Width = iWidth, Children = { aCanvas }, ClipToBounds = true };
             return mapShow;
         }
     }

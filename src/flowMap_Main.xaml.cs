@@ -376,7 +376,7 @@ namespace FlowMap
 
                 flowMap.Children.Clear();
                 flowMap.Children.Add(flowMapCanvas);
-                //7.获取相邻道路
+                //获取相邻道路
                 tbInRoad0.Text = GetRoadDirName(GetBoxValue(tbDir0));
                 tbInRoad1.Text = GetRoadDirName(GetBoxValue(tbDir1));
                 tbInRoad2.Text = GetRoadDirName(GetBoxValue(tbDir2));
@@ -404,40 +404,40 @@ namespace FlowMap
             string checkBoxTag = cb_s.Tag.ToString();
             // Click fires after IsChecked has already toggled, so the inverted value makes the
             // road's boxes read-only exactly when the box is unchecked.
-            bool isChecked = !cb_s.IsChecked.Value;  //按钮是否被选择
+            bool isReadOnly = !cb_s.IsChecked.Value;  //输入框是否只读
             switch (checkBoxTag)
             {
                 case "0":
-                    tbName0.IsReadOnly = isChecked;
-                    tbDir0.IsReadOnly = isChecked;
-                    tbTurn0.IsReadOnly = isChecked;
-                    tbLeft0.IsReadOnly = isChecked;
-                    tbStraight0.IsReadOnly = isChecked;
-                    tbRight0.IsReadOnly = isChecked;
+                    tbName0.IsReadOnly = isReadOnly;
+                    tbDir0.IsReadOnly = isReadOnly;
+                    tbTurn0.IsReadOnly = isReadOnly;
+                    tbLeft0.IsReadOnly = isReadOnly;
+                    tbStraight0.IsReadOnly = isReadOnly;
+                    tbRight0.IsReadOnly = isReadOnly;
                     break;
                 case "1":
-                    tbName1.IsReadOnly = isChecked;
-                    tbDir1.IsReadOnly = isChecked;
-                    tbTurn1.IsReadOnly = isChecked;
-                    tbLeft1.IsReadOnly = isChecked;
-                    tbStraight1.IsReadOnly = isChecked;
-                    tbRight1.IsReadOnly = isChecked;
+                    tbName1.IsReadOnly = isReadOnly;
+                    tbDir1.IsReadOnly = isReadOnly;
+                    tbTurn1.IsReadOnly = isReadOnly;
+                    tbLeft1.IsReadOnly = isReadOnly;
+                    tbStraight1.IsReadOnly = isReadOnly;
+                    tbRight1.IsReadOnly = isReadOnly;
                     break;
                 case "2":
-                    tbName2.IsReadOnly = isChecked;
-                    tbDir2.IsReadOnly = isChecked;
-                    tbTurn2.IsReadOnly = isChecked;
-                    tbLeft2.IsReadOnly = isChecked;
-                    tbStraight2.IsReadOnly = isChecked;
-                    tbRight2.IsReadOnly = isChecked;
+                    tbName2.IsReadOnly = isReadOnly;
+                    tbDir2.IsReadOnly = isReadOnly;
+                    tbTurn2.IsReadOnly = isReadOnly;
+                    tbLeft2.IsReadOnly = isReadOnly;
+                    tbStraight2.IsReadOnly = isReadOnly;
+                    tbRight2.IsReadOnly = isReadOnly;
                     break;
                 case "3":
-                    tbName3.IsReadOnly = isChecked;
-                    tbDir3.IsReadOnly = isChecked;
-                    tbTurn3.IsReadOnly = isChecked;
-                    tbLeft3.IsReadOnly = isChecked;
-                    tbStraight3.IsReadOnly = isChecked;
-                    tbRight3.IsReadOnly = isChecked;
+                    tbName3.IsReadOnly = isReadOnly;
+                    tbDir3.IsReadOnly = isReadOnly;
+                    tbTurn3.IsReadOnly = isReadOnly;
+                    tbLeft3.IsReadOnly = isReadOnly;
+                    tbStraight3.IsReadOnly = isReadOnly;
+                    tbRight3.IsReadOnly = isReadOnly;
                     break;
             }
         }
@@ -514,7 +514,7 @@ namespace FlowMap
 
             flowMap.Children.Clear();
             flowMap.Children.Add(flowMapCanvas);
-            //7.获取相邻道路
+            //获取相邻道路
             tbInRoad0.Text = GetRoadDirName(int.Parse(tbDir0.Text));
             tbInRoad1.Text = GetRoadDirName(int.Parse(tbDir1.Text));
             tbInRoad2.Text = GetRoadDirName(int.Parse(tbDir2.Text));
@@ -525,12 +525,12 @@ namespace FlowMap
         private void OpenFile(string filename)
         {
             Roads li;
-            using (FileStream ms = new FileStream(filename, FileMode.Open, FileAccess.Read))
+            using (FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read))
             {
                 //利用XmlSerializer类读取流量图文件
                 XmlSerializer xmlser = new XmlSerializer(typeof(Roads));
 
-                li = (Roads)xmlser.Deserialize(ms); //反序列化对象
+                li = (Roads)xmlser.Deserialize(fs); //反序列化对象
             }
             // These settings are kept for later redraws and for saving, not only for this one
             // drawing.

@@ -14,8 +14,8 @@ namespace FlowMap
     public partial class GraphManager : Window
     {
         /// <summary>
-        /// Holds the values shown when the dialog loads. Nothing here reads them back, so the keys
-        /// are just as written, including "fongsize".
+        /// Holds the values shown when the dialog loads, keyed by setting. Nothing here reads them
+        /// back.
         /// </summary>
         static Dictionary<string, string> graphParas = new Dictionary<string, string>();
 
@@ -108,7 +108,7 @@ namespace FlowMap
 
             graphParas["slider_flow"] = slider_flow.Value.ToString();
             graphParas["flowstate"] = cb_flowstate.IsChecked.ToString();
-            graphParas["fongsize"] = cb_fontsize.Text;
+            graphParas["fontsize"] = cb_fontsize.Text;
             graphParas["fontcolor"] = tb_fontcolor.Background.ToString();
             graphParas["flowratio"] = cb_FlowRatio.Text;
             graphParas["roadcolor0"] = tb_roadColor0.Background.ToString();
